@@ -43,7 +43,7 @@ public class Enemy : MonoBehaviour {
             if(lastKnownPlayerLoc.z + 1 < transform.position.z)
             {
                 transform.rotation = Quaternion.Euler(0, 180, 0);
-                transform.Translate(new Vector3(0, 0, -0.07f));
+                transform.Translate(new Vector3(0, 0, 0.07f));
             }
             else if (lastKnownPlayerLoc.z - 1 > transform.position.z)
             {

@@ -47,4 +47,22 @@ public class JobTests
         Assert.Contains(heard, line => line.StartsWith("sound splash"));
         Assert.Contains(heard, line => line.StartsWith("poof appears"));
     }
+
+    [Theory]
+    [InlineData("30 r", "150 l", 0)]
+    [InlineData("70 r,40 l", "150 r", 180)]
+    public void LureWalksTheGuardToWhereThePlayerWasFromEitherSide(string approach, string away, float facing)
+    {
+        foreach (var line in approach.Split(',')) Level.Play(line);
+        Level.Play("1 s");
+        float z = Find("human").position.z;
+        var guard = Find("enemy-human");
+        Level.Play("50");
+        Assert.Equal("Walk", guard.GetComponent<Animator>().state);
+        Level.Play(away);
+        Level.Play("50");
+        Assert.InRange(guard.position.z, z - 1.1f, z + 1.1f);
+        Assert.Equal(facing, guard.eulerAngles.y, 3);
+        Assert.Equal("Confused", guard.GetComponent<Animator>().state);
+    }
 }
