@@ -1,7 +1,4 @@
-// The host's part: builds the scenes in code, as the engine's scene files would hold them, and plays
-// typed input on them a line at a time: "<frames> [keys]" with keys r, l and s, or a button's name.
-using System.Collections.Generic;
-using System.Linq;
+// The host's part: builds the scenes in code, in place of scene files, and plays typed input on them.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -13,20 +10,22 @@ public static class Level
     {
         SceneManager.scenes = new() { ("test", Test), ("win", Win) };
         Engine.quit = false;
+        Time.time = 0;
         SceneManager.LoadScene(0);
         Play("1");
     }
 
-    public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name);
+    public static GameObject Find(string name) => Engine.objects.Find(o => o.name == name);
 
     public static string Play(string line)
     {
-        var words = line.Split(' ');
-        string keys = words.Length > 1 ? words[1] : "";
-        int frames = 1;
-        if (words[0] == "playAgain") Find("win screen").GetComponent<WinScreenEvents>().playAgain();
-        else if (words[0] == "quitGame") Find("win screen").GetComponent<WinScreenEvents>().quitGame();
-        else frames = int.Parse(words[0]);
+        var words = (line + " ").Split(' ');
+        string keys = words[1];
+        if (!int.TryParse(words[0], out int frames))
+        {
+            typeof(WinScreenEvents).GetMethod(words[0]).Invoke(Find("win screen").GetComponent<WinScreenEvents>(), null);
+            frames = 1;
+        }
         Input.horizontal = (keys.Contains('r') ? 1 : 0) - (keys.Contains('l') ? 1 : 0);
         Input.swim = keys.Contains('s');
         for (int i = 0; i < frames && !Engine.quit; i++) Engine.Step();
@@ -35,10 +34,8 @@ public static class Level
         if (camera == null) return $"{Time.time:0.00} s: scene {SceneManager.GetActiveScene().name}";
         var player = camera.GetComponent<MyCamera>().target.GetComponent<Animator>();
         var guard = Find("enemy-human").transform;
-        return $"{Time.time:0.00} s: {player.name} at {player.transform.position} {player.state}"
-            + (player.bools.GetValueOrDefault("walking") ? " walking" : "")
-            + $", fish {camera.GetComponent<GameValuesManager>().scoreText.text}, {(RenderSettings.fog ? "underwater" : "above water")}"
-            + $"; guard at {guard.position} facing {guard.eulerAngles.y:0} {guard.GetComponent<Animator>().state}";
+        return $"{Time.time:0.00} s: {player.name} {player.transform.position} {player.state}{(player.bools.TryGetValue("walking", out bool walking) && walking ? " walking" : "")}, "
+            + $"{camera.GetComponent<GameValuesManager>().scoreText.text}{(RenderSettings.fog ? ", underwater" : "")}; guard {guard.position} facing {guard.eulerAngles.y:0} {guard.GetComponent<Animator>().state}";
     }
 
     static GameObject Make(string name, float y = 0, float z = 0, bool inScene = true)
@@ -55,17 +52,9 @@ public static class Level
         box.isTrigger = isTrigger;
     }
 
-    static Animator Animate(GameObject owner, string idle)
-    {
-        var animator = owner.AddComponent<Animator>();
-        animator.idle = idle;
-        return animator;
-    }
+    static AudioClip Clip(string name, float length = 1) => new() { name = name, length = length };
 
-    static AudioClip Clip(string name, float length = 1) => new AudioClip { name = name, length = length };
-
-    // The ice runs from z -30 to 30 with its top at y 1, the water's surface is y 0, and the
-    // camera looks along x, so that r walks towards -z.
+    // The ice runs from z -30 to 30 with its top at y 1 above the water; r walks towards -z.
     static void Test()
     {
         var water = Make("water").transform;
@@ -73,7 +62,7 @@ public static class Level
         var splash = Clip("splash");
 
         var camera = Make("camera", 2);
-        camera.transform.position = new Vector3(-20, 2, 0);
+        camera.transform.position.x = -20;
         camera.transform.rotation = Quaternion.Euler(0, 90, 0);
         camera.AddComponent<Camera>();
         camera.AddComponent<DepthOfField>();
@@ -94,7 +83,7 @@ public static class Level
         human.tag = "Character Colliders";
         Box(human, 2, 1);
         human.AddComponent<Rigidbody>();
-        Animate(human, "Idle").lengths["Whistle"] = 1;
+        human.AddComponent<Animator>().lengths["Whistle"] = 1;
         var sphere = Make("seduction sphere", inScene: false);
         Box(sphere, 20, 20, true);
         sphere.AddComponent<SeductionSphere>();
@@ -114,7 +103,7 @@ public static class Level
         seal.transform.rotation = Quaternion.Euler(0, 270, 0);
         Box(seal, 1, 2);
         seal.AddComponent<Rigidbody>();
-        Animate(seal, "Rest");
+        seal.AddComponent<Animator>().idle = "Rest";
         var charSeal = seal.AddComponent<CharSeal>();
         charSeal.waterPlane = water;
         charSeal.rotateSpeed = 2;
@@ -126,7 +115,7 @@ public static class Level
 
         var guard = Make("enemy-human", 2, -12);
         Box(guard, 2, 2, true);
-        Animate(guard, "Idle");
+        guard.AddComponent<Animator>();
         guard.AddComponent<GrabZone>();
         var enemy = guard.AddComponent<Enemy>();
         enemy.gvm = gvm;

@@ -1,4 +1,4 @@
-// The start: plays the level from typed input and prints, a line each, what the player sees and hears.
+// The start: plays typed input and prints what the player sees and hears.
 using System;
 using UnityEngine;
 

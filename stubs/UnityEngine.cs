@@ -1,5 +1,5 @@
-// A plain stand-in for the engine (the Unity API), not the engine: the members that src/ calls, and
-// the host's (marked) with which the start builds scenes and runs them a frame at a time.
+// A plain stand-in for the engine (the Unity API), not the engine: the members src/ calls, and the
+// host's (marked) that build scenes and run them a frame at a time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,9 +13,7 @@ namespace UnityEngine;
 public struct Vector3
 {
     public float x, y, z;
-
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-
     public static Vector3 zero => new(0, 0, 0);
     public static Vector3 down => new(0, -1, 0);
     internal float this[int i] => i == 0 ? x : i == 1 ? y : z;
@@ -37,7 +35,6 @@ public struct Vector3
 public struct Quaternion
 {
     N.Quaternion q;
-
     public static Quaternion identity => Euler(0, 0, 0);
     // Turns about z, then x, then y.
     public static Quaternion Euler(float x, float y, float z) => new() { q = N.Quaternion.CreateFromYawPitchRoll(y / Degree, x / Degree, z / Degree) };
@@ -49,10 +46,15 @@ public struct Quaternion
         return new(turned.X, turned.Y, turned.Z);
     }
 
-    public Vector3 eulerAngles => new(
-        Angle(MathF.Asin(Math.Clamp(2 * (q.W * q.X - q.Y * q.Z), -1, 1))),
-        Angle(MathF.Atan2(2 * (q.W * q.Y + q.X * q.Z), 1 - 2 * (q.X * q.X + q.Y * q.Y))),
-        Angle(MathF.Atan2(2 * (q.W * q.Z + q.X * q.Y), 1 - 2 * (q.X * q.X + q.Z * q.Z))));
+    public Vector3 eulerAngles
+    {
+        get
+        {
+            var (x, y, z, w) = (q.X, q.Y, q.Z, q.W);
+            return new(Angle(MathF.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))), Angle(MathF.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))),
+                Angle(MathF.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
+        }
+    }
 
     const float Degree = 180 / MathF.PI;
     static float Angle(float radians) => MathF.Round((radians * Degree + 360) % 360, 3) % 360;
@@ -61,7 +63,6 @@ public struct Quaternion
 public static class Mathf
 {
     public static float Abs(float f) => Math.Abs(f);
-
     public static float LerpAngle(float a, float b, float t)
     {
         float delta = ((b - a) % 360 + 360) % 360;
@@ -77,7 +78,6 @@ public static class Time
 public static class Random
 {
     static System.Random random = new(1);
-
     public static int Range(int min, int max) => random.Next(min, max);
     public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 }
@@ -87,21 +87,19 @@ public static class Input
 {
     public static float horizontal;
     public static bool swim;
-    internal static bool swimDown;
-
+    internal static bool swimHeld;
     public static float GetAxis(string axisName) => horizontal;
     public static bool GetButton(string buttonName) => swim;
-    public static bool GetButtonDown(string buttonName) => swimDown;
+    public static bool GetButtonDown(string buttonName) => swim && !swimHeld;
 }
 
 public class Object
 {
     public static void Destroy(GameObject obj) => Engine.destroyed.Add(obj);
-
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
         Engine.output($"{original.name} appears at {position}");
-        var copy = new GameObject(original.name) { tag = original.tag };
+        var copy = new GameObject(original.name);
         foreach (var component in original.components.Skip(1)) ((Component)component.MemberwiseClone()).Join(copy);
         copy.transform.position = position;
         copy.transform.rotation = rotation;
@@ -115,7 +113,6 @@ public class GameObject : Object
     public bool activeSelf = true;
     public Transform transform;
     internal List<Component> components = new();
-
     // host: a prefab is made with inScene false.
     public GameObject(string name, bool inScene = true)
     {
@@ -132,7 +129,6 @@ public class GameObject : Object
 public class Component : Object
 {
     public GameObject gameObject;
-
     public Transform transform => gameObject.transform;
     public string name => gameObject.name;
     public T GetComponent<T>() => gameObject.GetComponent<T>();
@@ -153,18 +149,15 @@ public class Behaviour : Component
 
 public class MonoBehaviour : Behaviour
 {
-    internal bool started;
-
     public void StartCoroutine(IEnumerator routine)
     {
-        if (routine.MoveNext()) Engine.routines.Add((this, routine));
+        if (routine.MoveNext()) Engine.routines.Add(routine);
     }
 }
 
 public class WaitForSeconds
 {
     internal float until;
-
     public WaitForSeconds(float seconds) { until = Time.time + seconds; }
 }
 
@@ -172,7 +165,6 @@ public class Transform : Component
 {
     public Vector3 position;
     public Quaternion rotation = Quaternion.identity;
-
     public Vector3 eulerAngles => rotation.eulerAngles;
     public Vector3 right => rotation * new Vector3(1, 0, 0);
     public void Translate(Vector3 translation) => position += rotation * translation;
@@ -182,22 +174,19 @@ public class Transform : Component
 public struct AnimatorStateInfo
 {
     internal string name;
-
     public bool IsName(string name) => this.name == name;
 }
 
 public class Animator : Behaviour
 {
     // host: the state when none plays, and the states that end after a length.
-    public string idle;
+    public string idle = "Idle";
     public Dictionary<string, float> lengths = new();
     public Dictionary<string, bool> bools = new();
     public float normalizedTime;
     string played;
     float playedAt;
-
     public string state => played == null || Time.time >= playedAt + lengths.GetValueOrDefault(played, float.MaxValue) ? idle : played;
-
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new() { name = state };
     public void SetBool(string name, bool value) => bools[name] = value;
     public void CrossFade(string stateName, float normalizedTransitionDuration) => Play(stateName);
@@ -210,7 +199,6 @@ public class Animator : Behaviour
     }
 }
 
-// A blank placeholder with a length.
 public class AudioClip : Object
 {
     public string name;
@@ -221,7 +209,6 @@ public class AudioSource : Behaviour
 {
     public AudioClip clip;
     float until;
-
     public bool isPlaying => Time.time < until;
     public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => Engine.output($"sound {clip.name} at {position}");
     public void Play() => PlayDelayed(0);
@@ -242,7 +229,6 @@ public enum CameraClearFlags { Skybox = 1, Color = 2 }
 public class Camera : Behaviour
 {
     public CameraClearFlags clearFlags;
-
     // A view 60 degrees high at 16:9.
     public Vector3 ViewportToWorldPoint(Vector3 position) =>
         transform.position + transform.rotation * new Vector3((position.x - 0.5f) * 2.05f, (position.y - 0.5f) * 1.155f, 1) * position.z;
@@ -259,7 +245,6 @@ public class Collider : Component
 {
     public Vector3 size = new(1, 1, 1);
     public bool isTrigger;
-
     internal bool Touches(Vector3 point, Vector3 extent)
     {
         for (int i = 0; i < 3; i++)
@@ -268,13 +253,11 @@ public class Collider : Component
     }
 }
 
-// Mass 1.
 public class Rigidbody : Component
 {
     public bool useGravity = true;
     public float drag;
     public Vector3 velocity;
-
     public void AddForce(Vector3 force) => velocity += force * Time.deltaTime;
 }
 
@@ -312,47 +295,38 @@ public static class Engine
     public static Action<string> output = Console.WriteLine;
     public static bool quit;
     internal static List<GameObject> destroyed = new();
-    internal static List<(MonoBehaviour owner, IEnumerator routine)> routines = new();
+    internal static List<IEnumerator> routines = new();
     static HashSet<(Collider, Collider)> touching = new();
-
+    static HashSet<MonoBehaviour> started = new();
     public static void Step()
     {
         Time.time += Time.deltaTime;
-        Input.swimDown = Input.swim && !swimHeld;
-        swimHeld = Input.swim;
-        foreach (var behaviour in Live<MonoBehaviour>().Where(b => !b.started))
-        {
-            behaviour.started = true;
-            Send(behaviour, "Start");
-        }
-        foreach (var behaviour in Live<MonoBehaviour>().Where(b => b.started)) Send(behaviour, "FixedUpdate");
+        // Start comes once, before a behaviour's first frame.
+        foreach (var behaviour in Live<MonoBehaviour>().Where(started.Add)) Send(behaviour, "Start");
+        foreach (var behaviour in Live<MonoBehaviour>().Where(started.Contains)) Send(behaviour, "FixedUpdate");
         Simulate();
-        foreach (var behaviour in Live<MonoBehaviour>().Where(b => b.started)) Send(behaviour, "Update");
-        foreach (var (owner, routine) in routines.ToList())
-            if (!owner.gameObject.activeSelf || !(routine.Current is WaitForSeconds wait && Time.time < wait.until) && !routine.MoveNext())
-                routines.Remove((owner, routine));
+        foreach (var behaviour in Live<MonoBehaviour>().Where(started.Contains)) Send(behaviour, "Update");
+        Input.swimHeld = Input.swim;
+        foreach (var routine in routines.ToList())
+            if (!(routine.Current is WaitForSeconds wait && Time.time < wait.until) && !routine.MoveNext())
+                routines.Remove(routine);
         foreach (var gone in destroyed.Distinct()) output($"{gone.name} is removed");
         objects.RemoveAll(destroyed.Contains);
-        routines.RemoveAll(r => destroyed.Contains(r.owner.gameObject));
         destroyed.Clear();
         if (SceneManager.loading < 0) return;
-        SceneManager.active = SceneManager.loading;
-        SceneManager.loading = -1;
         objects.Clear();
         routines.Clear();
-        SceneManager.scenes[SceneManager.active].build();
-        output("scene " + SceneManager.GetActiveScene().name);
+        started.Clear();
+        SceneManager.Load();
     }
-
-    static bool swimHeld;
 
     internal static List<T> Live<T>() =>
         objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).Where(c => c is not Behaviour b || b.enabled).ToList();
 
     static void Send(Component component, string message, params object[] args)
     {
-        if (component.gameObject.activeSelf && (component is not Behaviour b || b.enabled))
-            component.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?.Invoke(component, args);
+        if (component.gameObject.activeSelf)
+            component.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(component, args);
     }
 
     // A body whose centre was above a solid box that it touches is set on top of it.
