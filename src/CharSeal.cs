@@ -101,6 +101,7 @@ public class CharSeal : MonoBehaviour {
             if(Physics.Raycast(transform.position, Vector3.down, out hit, 10))
             {
                 gvm.shapeshift(false);
+                aboveWater = false;
             }
         }
     }

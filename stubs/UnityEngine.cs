@@ -66,7 +66,7 @@ public static class Mathf
     public static float LerpAngle(float a, float b, float t)
     {
         float delta = ((b - a) % 360 + 360) % 360;
-        return a + (delta > 180 ? delta - 360 : delta) * Math.Clamp(t, 0, 1);
+        return a + (delta > 180 ? delta - 360 : delta) * t;
     }
 }
 
@@ -310,7 +310,7 @@ public static class Engine
         foreach (var routine in routines.ToList())
             if (!(routine.Current is WaitForSeconds wait && Time.time < wait.until) && !routine.MoveNext())
                 routines.Remove(routine);
-        foreach (var gone in destroyed.Distinct()) output($"{gone.name} is removed");
+        foreach (var gone in destroyed) output($"{gone.name} is removed");
         objects.RemoveAll(destroyed.Contains);
         destroyed.Clear();
         if (SceneManager.loading < 0) return;

@@ -120,9 +120,10 @@ public class JobTests
         Level.Play("50");
         Level.Play("20 ls");
         Assert.Contains("human (0.00, 2.00, ", Level.Play("200 s"));
-        Assert.Equal((2, 2), (Heard("sound splash"), Heard("poof appears")));
         var body = Find("seal").GetComponent<Rigidbody>();
         Assert.Equal((true, 0.1f), (body.useGravity, body.drag));
+        Level.Play("200 l");
+        Assert.Equal((3, 3), (Heard("sound splash"), Heard("poof appears")));
     }
 
     [Fact]
